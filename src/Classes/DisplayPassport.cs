@@ -5,7 +5,6 @@ using System.Drawing;
 
 using Rhino.Geometry;
 using Rhino.Display;
-using Rhino.Collections;
 using Rhino;
 
 using Grasshopper.Kernel.Data; 

@@ -10,7 +10,6 @@ using Rhino.DocObjects;
 using Grasshopper;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
-using Grasshopper.Kernel.Attributes;
 
 
 namespace RhinoCircular.Classes

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Rhino.Geometry;
-using Rhino.Render;
 using System.Collections.Generic;
 using System.Security.Policy;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using RhinoCircular.Classes;
-using Grasshopper.Kernel.Geometry;
-using Grasshopper.Kernel.Geometry.Delaunay;
 using Rhino.Geometry;
 using Newtonsoft.Json;
 

@@ -109,7 +109,7 @@ namespace RhinoCircular.Components
 
       // Fills of materials sharing a layer add up, for example 0.6 plus 0.5 gives 1.1, which is
       // over 1 and flagged.
-      foreach (KeyValuePair<int, RCArchetypeLayer> layer in archetype.layersDict)
+      foreach (KeyValuePair<int, RCArchetypeLayer_1> layer in archetype.layersDict)
       {
         if (layer.Value.fills.Sum() > 1)
         {

@@ -58,7 +58,7 @@ namespace RhinoCircular.Components
             // Lists are appended layer by layer in dictionary enumeration order, so index i in
             // every output refers to the same entry only if each layer's five lists have equal
             // length.
-            foreach(KeyValuePair<int, RCArchetypeLayer> layer in Archetype.layersDict)
+            foreach(KeyValuePair<int, RCArchetypeLayer_1> layer in Archetype.layersDict)
             {
                 // A layer holding several materials contributes several copies of its number; e.g.
                 // two materials in layer 3 give 3, 3.

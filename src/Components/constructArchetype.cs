@@ -104,7 +104,7 @@ namespace RhinoCircular.Components
             AddRuntimeMessage(GH_RuntimeMessageLevel.Error, string.Format("Thickness in layerNumber {0} should be identical", layerNumbers[i]));
           }
         }
-        archetype.Add(layerNumbers[i], materials[i], thicknesses[i], fills[i], susabilities[i]);
+        archetype.Add_1(layerNumbers[i], materials[i], thicknesses[i], fills[i], susabilities[i]);
       }
 
       // Fills of materials sharing a layer add up, for example 0.6 plus 0.5 gives 1.1, which is

@@ -66,6 +66,9 @@ namespace RhinoCircular.Components
             // it even if writing throws.
             using (var writer = new StreamWriter(filePath))
             {
+                // One header row, in RCMaterial.ToList's column order, which Load Material Library
+                // skips when it reads the file back.
+                writer.WriteLine("name,id,family,D,Pc,Pn,Ep,Sc,Se,Sm,Es");
                 csv.ForEach(line =>
                 {
                     // Commas inside a cell are written as backslash-comma instead of being quoted,

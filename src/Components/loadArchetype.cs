@@ -48,7 +48,7 @@ namespace RhinoCircular.Components
                 // library. Column 0 is parsed as an int and columns 3 to 5 as doubles in the
                 // current culture. Column 3 is divided by 1000, so 250 becomes 0.25.
                 RCMaterial item_mat = materialLibrary.matLib[mat_query];
-                archetype.Add(int.Parse(words[0]), item_mat, double.Parse(words[3])/1000, double.Parse(words[4]), double.Parse(words[5]));
+                archetype.Add_1(int.Parse(words[0]), item_mat, double.Parse(words[3])/1000, double.Parse(words[4]), double.Parse(words[5]));
                 
             }
 

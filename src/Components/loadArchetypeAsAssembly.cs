@@ -50,23 +50,20 @@ namespace RhinoCircular.Components
             {
                 RCArchetype archetype = new RCArchetype(layerNames[0]+"Layer_"+layersCounter);
                 string currentlayer = csv_items[i].Split(',')[6];
-                // The inner loop consumes rows while column 6 matches. On the first mismatch it
-                // sets i to j-1, and the outer i++ then lands on that row. If the run reaches the
-                // end of the file, j exits without changing i, so the outer loop starts again at
-                // i+1 and re-reads the rows of that last layer as shorter extra layers. For
-                // example, a file whose last layer has 3 rows yields 3 sub-assemblies for that
-                // layer.
+                // The inner loop consumes rows while column 6 matches and moves i to the last row
+                // it consumed, so the outer i++ lands on the first row of the next run, or ends
+                // the loop after the last run.
                 for (int j = i; j < csv_items.Count; j++)
                 {
                     string[] words = csv_items[j].Split(',');
                     if (words[6] != currentlayer)
                     {
-                        i = j-1;
                         break;
                     }
                     string mat_query = words[2];
                     RCMaterial item_mat = materialLibrary.matLib[mat_query];
-                    archetype.Add(int.Parse(words[0]), item_mat, double.Parse(words[3])/1000, double.Parse(words[4]), double.Parse(words[5]));
+                    archetype.Add_1(int.Parse(words[0]), item_mat, double.Parse(words[3])/1000, double.Parse(words[4]), double.Parse(words[5]));
+                    i = j;
                 }
                 // Each sub-assembly shares the same full area and Brep, and carries the layer name
                 // from column 6.

@@ -143,7 +143,6 @@ namespace Grasshopper.Kernel
         protected GH_Component(string name, string nickname, string description, string category, string subCategory)
         {
             Name = name;
-            NickName = nickname;
             Category = category;
             SubCategory = subCategory;
             Params = new GH_ComponentParamServer();
@@ -153,7 +152,6 @@ namespace Grasshopper.Kernel
         }
 
         public string Name { get; }
-        public string NickName { get; }
         public string Category { get; }
         public string SubCategory { get; }
         public GH_ComponentParamServer Params { get; }
@@ -205,7 +203,15 @@ namespace Grasshopper.Kernel
                 output.VolatileData.ClearData();
             }
             messages.Clear();
-            SolveInstance(new GH_DataAccess(this));
+            try
+            {
+                SolveInstance(new GH_DataAccess(this));
+            }
+            catch (Exception e)
+            {
+                // As the host does, an exception in a component is shown on it, not thrown on.
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Solution exception: " + e.Message);
+            }
         }
 
         public class GH_InputParamManager

@@ -53,6 +53,10 @@ namespace RhinoCircular.Tests
             Assert.Equal("Skin", construct.First<RCSubAssembly>().SL);
             Assert.StartsWith("Not a valid Shearing Layer", Assert.Single(wrong.Errors()));
             Assert.Equal("Invalid Sub-Assembly", wrong.First<RCSubAssembly>().name);
+
+            list.SelectItem(2);
+            doc.NewSolution(false);
+            Assert.Equal("Service", construct.First<RCSubAssembly>().SL);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,6 +18,9 @@ namespace Example
     /// </summary>
     static class Program
     {
+        /// <summary>The loaded component types by name, as a user finds them on the toolbar.</summary>
+        static Dictionary<string, Type> toolbar;
+
         static int Main(string[] args)
         {
             if (args.Length != 1)
@@ -32,6 +36,7 @@ namespace Example
             Assembly plugin = Assembly.LoadFrom(Path.Combine(home, "RhinoCircular.dll"));
             var components = plugin.GetTypes().Where(t => typeof(GH_Component).IsAssignableFrom(t) && !t.IsAbstract)
                 .Select(t => (GH_Component)Activator.CreateInstance(t)).OrderBy(c => c.SubCategory).ThenBy(c => c.Name).ToList();
+            toolbar = components.ToDictionary(c => c.Name, c => c.GetType());
             Console.WriteLine("Loaded " + components.Count + " components:");
             foreach (GH_Component c in components)
             {
@@ -93,8 +98,7 @@ namespace Example
 
         static GH_Component Place(GH_Document doc, string name)
         {
-            var type = typeof(RCObject).Assembly.GetTypes().First(t => typeof(GH_Component).IsAssignableFrom(t) && ((GH_Component)Activator.CreateInstance(t)).Name == name);
-            var component = (GH_Component)Activator.CreateInstance(type);
+            var component = (GH_Component)Activator.CreateInstance(toolbar[name]);
             doc.AddObject(component, false);
             return component;
         }

@@ -352,7 +352,10 @@ namespace Rhino.Geometry
 
         public static AreaMassProperties Compute(Brep brep, bool area, bool firstMoments, bool secondMoments, bool productMoments)
         {
-            return new AreaMassProperties { Area = 2 * (brep.Dx * brep.Dy + brep.Dy * brep.Dz + brep.Dz * brep.Dx) };
+            // A closed box has two of each face; a flat box is a surface, with only its one face.
+            double faces = brep.Dx * brep.Dy + brep.Dy * brep.Dz + brep.Dz * brep.Dx;
+            bool flat = brep.Dx == 0 || brep.Dy == 0 || brep.Dz == 0;
+            return new AreaMassProperties { Area = flat ? faces : 2 * faces };
         }
     }
 

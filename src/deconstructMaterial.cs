@@ -82,9 +82,8 @@ namespace RhinoCircular
           double Se;
           double Sm;
 
-          // The return value of GetData is not checked, so with no input the reads below run
-          // against a null reference.
-          DA.GetData(0, ref materialIn);
+          // With no material the solve stops and the outputs are left empty.
+          if (!DA.GetData(0, ref materialIn)) return;
           name = materialIn.name;
           family = materialIn.family;
           id = materialIn.id;

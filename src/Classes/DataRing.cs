@@ -52,12 +52,12 @@ namespace RhinoCircular.Classes
                 // The offset band is 0.8 of the ring pitch, which leaves a 0.2 gap between
                 // neighbouring rings.
                 Curve[] offsetCurves = new ArcCurve(new Arc(new Plane(center, Vector3d.ZAxis), center, tempRadius, fromAngle)).Offset(center + Vector3d.YAxis, Vector3d.ZAxis, width * 0.8, 0.01, 0.001, false, CurveOffsetCornerStyle.Smooth, CurveOffsetEndStyle.Flat);
-                // An empty mesh is still added when the offset fails, so meshes[i] stays aligned
-                // with percentages[i].
+                // An empty mesh is still added when the offset or its meshing fails, so meshes[i]
+                // stays aligned with percentages[i].
                 Mesh tempMesh = new Mesh();
                 if (offsetCurves != null)
                 {
-                    tempMesh = Mesh.CreateFromPlanarBoundary(offsetCurves[0], MeshingParameters.Default, 0.01);
+                    tempMesh = Mesh.CreateFromPlanarBoundary(offsetCurves[0], MeshingParameters.Default, 0.01) ?? new Mesh();
                     curves.AddRange(offsetCurves);
                 }
 

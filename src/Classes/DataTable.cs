@@ -168,8 +168,9 @@ namespace RhinoCircular.Classes
         /// </summary>
         public List<Brep[]> ToBrep(RhinoDoc doc)
         {
-            // FindName returns null when the document has no style of that name.
-            var defaultDimStyle = doc.DimStyles.FindName("Default");
+            // FindName returns null when the document has no style of that name; its current
+            // style is used then.
+            var defaultDimStyle = doc.DimStyles.FindName("Default") ?? doc.DimStyles.Current;
             var list = new List<Brep[]>();
 
             foreach (var t in subTitleText)

@@ -35,9 +35,8 @@ namespace RhinoCircular.Classes
         /// </summary>
         void Thickness() {
             thickness = 0;
-            // Treats the layerNumber of the last layer as the count, so it assumes layers are
-            // numbered 1..n in order; a larger final number would index past the end.
-            int totalLayers = layers[layers.Count - 1].layerNumber;
+            // Sums every layer in the old list, whatever numbers the layers carry.
+            int totalLayers = layers.Count;
             for (int i = 0; i < totalLayers; i++)
             {
                 thickness += layers[i].thickness;
@@ -69,8 +68,8 @@ namespace RhinoCircular.Classes
         public void Add(RCArchetypeLayer_1 layer_1)
         {
             layers_1.Add(layer_1);
-            // Recomputes from the old list, which this overload does not change.
-            this.Thickness();
+            // Adds the new layer's first thickness, as Thickness_1 counts a layer.
+            thickness += layer_1.thickness[0];
         }
 
         public void Add(int layerNumber, RCMaterial material, double thickness, double fill, double Sui)

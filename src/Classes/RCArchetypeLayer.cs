@@ -48,8 +48,8 @@ namespace RhinoCircular.Classes
         }
         public List<string> ToList()
         {
-            // List<T>.ToString returns the type name, not the contents of the list.
-            return new List<string> { layerNumbers.ToString(), thickness.ToString(), fills.ToString(), Suis.ToString() };
+            // Each list's values joined by commas, one entry per material.
+            return new List<string> { string.Join(",", layerNumbers), string.Join(",", thickness), string.Join(",", fills), string.Join(",", Suis) };
         }  
     }
     public class RCArchetypeLayer

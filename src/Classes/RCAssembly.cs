@@ -27,14 +27,14 @@ namespace RhinoCircular.Classes
             RCMaterialPassportData tmpPD = new RCMaterialPassportData();
 
             // Each sub-assembly is recalculated before its passport is added; with an empty
-            // subList, passport keeps its previous value.
+            // subList, passport is reset to an empty sum.
             foreach (var sub in subList)
             {
                 sub.Calc();
                 tmpPD.Add(sub.passport);
-                this.passport = tmpPD;
 
             }
+            this.passport = tmpPD;
             this.Tally();
         }
         public string Dump()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using Rhino;
@@ -61,8 +62,8 @@ namespace RhinoCircular.Classes
 
         /// <summary>
         /// Column order is name, id, family, D, Pc, Pn, Ep, Sc, Se, Sm, Es, which matches ToList so
-        /// a saved row reloads unchanged. At least 11 columns are needed, and Double.Parse follows
-        /// the current culture and throws on bad numbers.
+        /// a saved row reloads unchanged. At least 11 columns are needed, and Double.Parse reads a
+        /// decimal point whatever the culture and throws on bad numbers.
         /// </summary>
         public string Load(string[] columns)
         {
@@ -76,14 +77,14 @@ namespace RhinoCircular.Classes
             this.name = columns[0];
             this.family = columns[2];
             this.id = columns[1];
-            this.D = Double.Parse(columns[3]);
-            this.Pn = Double.Parse(columns[5]);
-            this.Pc = Double.Parse(columns[4]);
-            this.Ep = Double.Parse(columns[6]);
-            this.Sc = Double.Parse(columns[7]);
-            this.Es = Double.Parse(columns[10]);
-            this.Se = Double.Parse(columns[8]);
-            this.Sm = Double.Parse(columns[9]);
+            this.D = Double.Parse(columns[3], CultureInfo.InvariantCulture);
+            this.Pn = Double.Parse(columns[5], CultureInfo.InvariantCulture);
+            this.Pc = Double.Parse(columns[4], CultureInfo.InvariantCulture);
+            this.Ep = Double.Parse(columns[6], CultureInfo.InvariantCulture);
+            this.Sc = Double.Parse(columns[7], CultureInfo.InvariantCulture);
+            this.Es = Double.Parse(columns[10], CultureInfo.InvariantCulture);
+            this.Se = Double.Parse(columns[8], CultureInfo.InvariantCulture);
+            this.Sm = Double.Parse(columns[9], CultureInfo.InvariantCulture);
             // A blank id is replaced with a fresh GUID so the material can still be keyed in a
             // library.
             if (string.IsNullOrWhiteSpace(id))
@@ -152,7 +153,7 @@ namespace RhinoCircular.Classes
 
         public List<string> ToList()
         {
-            return new List<string> { this.name, this.id, this.family, this.D.ToString(), this.Pc.ToString(), this.Pn.ToString(), this.Ep.ToString(), this.Sc.ToString(), this.Se.ToString(), this.Sm.ToString(), this.Es.ToString() };
+            return new List<string> { this.name, this.id, this.family, this.D.ToString(CultureInfo.InvariantCulture), this.Pc.ToString(CultureInfo.InvariantCulture), this.Pn.ToString(CultureInfo.InvariantCulture), this.Ep.ToString(CultureInfo.InvariantCulture), this.Sc.ToString(CultureInfo.InvariantCulture), this.Se.ToString(CultureInfo.InvariantCulture), this.Sm.ToString(CultureInfo.InvariantCulture), this.Es.ToString(CultureInfo.InvariantCulture) };
         }
 
         public override string ToString()

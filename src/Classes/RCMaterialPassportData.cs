@@ -197,11 +197,11 @@ namespace RhinoCircular.Classes
 
         public string Dump()
         {
-            // The metal family is not part of this list, so a dump shows six entries per layer:
-            // everything followed by five families.
+            // A dump shows seven entries per layer: everything followed by the six families.
             List<string> list = new List<string>() {
                 everything.ToString(),
                 glass.ToString(),
+                metal.ToString(),
                 mineral.ToString(),
                 plastic.ToString(),
                 timber.ToString(),

@@ -34,8 +34,10 @@ namespace RhinoCircular.Components
     protected override void RegisterInputParams(GH_Component.GH_InputParamManager pManager)
     {
       pManager.AddGenericParameter("Material Library", "ML", "Collection of RC Materials as a library", GH_ParamAccess.item);
-      // Seeds the library input with an empty library at path {0;0}, so the component can run with
-      // only materials connected.
+      // Grasshopper clears this seed before it collects data, so the input is optional: with only
+      // materials connected they go into the empty library that SolveInstance starts from.
+      pManager[0].Optional = true;
+      // Seeds the library input with an empty library at path {0;0}.
       pManager[0].VolatileData.ClearData();
       pManager[0].AddVolatileData(new Grasshopper.Kernel.Data.GH_Path(0, 0), 0, new RhinoCircular.Classes.RCMaterialLibrary());
       // List access: all connected materials arrive in a single solve rather than one solve per
@@ -62,8 +64,8 @@ namespace RhinoCircular.Components
       RCMaterialLibrary materialLibraryOut = new RCMaterialLibrary();
       List<RCMaterial> materialIn = new List<RCMaterial>();
 
-      // If either input yields no data, the solve stops and the output is left empty.
-      if (!DA.GetData(0, ref materialLibraryIn)) return;
+      // Without materials the solve stops and the output is left empty.
+      DA.GetData(0, ref materialLibraryIn);
       if (!DA.GetDataList(1, materialIn)) return;
       // Existing library entries go in first and the new materials after them, so the output keeps
       // this order.

@@ -91,9 +91,9 @@ namespace RhinoCircular.Components
       }
       else
       {
-        // For any other type the error is reported, but the code still carries on, calculates and
-        // outputs a passport from unloaded data.
+        // For any other type the error is reported and no passport is output.
         AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Could not calculate Material Passport. Did you input the right object type?");
+        return;
       }
       passportData.CalculateCircularity();
       circularityScore.Load(passportData);

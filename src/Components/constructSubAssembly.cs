@@ -94,9 +94,8 @@ namespace RhinoCircular.Components
             }
 
 
-            // Accepts "Timber" and "Organic" besides the six listed layers, though the error text
-            // names only six.
-            if ((layer.Equals("Skin") || layer.Equals("Structure") || layer.Equals("Service") || layer.Equals("Spaceplan") || layer.Equals("Timber") || layer.Equals("Organic") || layer.Equals("Stuff") || layer.Equals("Unknown")))
+            // Accepts the six layers that the error text names.
+            if ((layer.Equals("Skin") || layer.Equals("Structure") || layer.Equals("Service") || layer.Equals("Spaceplan") || layer.Equals("Stuff") || layer.Equals("Unknown")))
             {
                 
                 // The first dump reports the passport of the empty default sub-assembly, before
@@ -115,9 +114,9 @@ namespace RhinoCircular.Components
 
             if (!refreshed)
             {
-                // Forces one more solve so the newly wired value list feeds its value into this
+                // Schedules one more solve so the newly wired value list feeds its value into this
                 // component.
-                this.ExpireSolution(true);
+                GrasshopperDocument.ScheduleSolution(1, document => this.ExpireSolution(false));
                 refreshed = true;
             }
 

@@ -29,9 +29,9 @@ namespace RhinoCircular.Components
         {
             pManager.AddGenericParameter("Material Library", "ML", "Collection of RC Materials as a library", GH_ParamAccess.item);
             pManager.AddTextParameter("File Path", "path", "Path to write material library to", GH_ParamAccess.item);
-            // The name is joined to the path without adding an extension, so the default produces
-            // a file called "Material Library" with no ".csv".
-            pManager.AddTextParameter("File Name", "name", "desired name of CSV", GH_ParamAccess.item, "Material Library");
+            // The name is joined to the path without adding an extension, so the default carries
+            // its ".csv".
+            pManager.AddTextParameter("File Name", "name", "desired name of CSV", GH_ParamAccess.item, "Material Library.csv");
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Drawing;
 using Grasshopper.Kernel;
 using Rhino;
@@ -230,14 +231,15 @@ namespace RhinoCircular.Components
                                 overAllData[j][i] = "0";
                             }
 
-                            // Only value cells are rounded, to two places; a value that does not
-                            // parse becomes 0 because TryParse leaves res at zero.
+                            // Only value cells are rounded, to two places, and written with a decimal
+                            // point whatever the culture, as commas part the cells; a value that does
+                            // not parse becomes 0 because TryParse leaves res at zero.
                             if (j % 3 != 0 && i != 0)
                             {
                                 double res = 0;
                                 double.TryParse(overAllData[j][i], out res);
                                 res = Math.Round(res, 2);
-                                overAllData[j][i] = res.ToString();
+                                overAllData[j][i] = res.ToString(CultureInfo.InvariantCulture);
                             }
 
                             // In the first row, the label column's title replaces whatever list
@@ -290,7 +292,7 @@ namespace RhinoCircular.Components
                                 double res = 0;
                                 double.TryParse(shearingLayerData[j][i], out res);
                                 res = Math.Round(res, 2);
-                                shearingLayerData[j][i] = res.ToString();
+                                shearingLayerData[j][i] = res.ToString(CultureInfo.InvariantCulture);
                             }
 
                             if (i == 0 && j % 3 == 0)

@@ -75,11 +75,11 @@ namespace RhinoCircular.Components
             // The JSON is built on every solve, even when nothing is written, so runtime remarks
             // show the current total.
             GetJsonData(rcobject);
-            // Forces one extra solve the first time this instance runs; after that the flag stays
-            // set for the life of the instance.
+            // Schedules one extra solve the first time this instance runs; after that the flag
+            // stays set for the life of the instance.
             if (!refreshed)
             {
-                ExpireSolution(true);
+                GrasshopperDocument.ScheduleSolution(1, document => ExpireSolution(false));
                 refreshed = true;
             }
 

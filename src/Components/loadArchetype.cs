@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Grasshopper.Kernel;
 using System.IO;
 using System.Linq;
@@ -45,10 +46,11 @@ namespace RhinoCircular.Components
                 string[] words = csv_item.Split(',');
                 string mat_query = words[2];
                 // The dictionary indexer throws when the material name in column 2 is not in the
-                // library. Column 0 is parsed as an int and columns 3 to 5 as doubles in the
-                // current culture. Column 3 is divided by 1000, so 250 becomes 0.25.
+                // library. Column 0 is parsed as an int and columns 3 to 5 as doubles with a
+                // decimal point, whatever the culture. Column 3 is divided by 1000, so 250 becomes
+                // 0.25.
                 RCMaterial item_mat = materialLibrary.matLib[mat_query];
-                archetype.Add_1(int.Parse(words[0]), item_mat, double.Parse(words[3])/1000, double.Parse(words[4]), double.Parse(words[5]));
+                archetype.Add_1(int.Parse(words[0]), item_mat, double.Parse(words[3], CultureInfo.InvariantCulture)/1000, double.Parse(words[4], CultureInfo.InvariantCulture), double.Parse(words[5], CultureInfo.InvariantCulture));
                 
             }
 

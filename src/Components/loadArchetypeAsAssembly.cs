@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Grasshopper.Kernel;
 using System.IO;
 using System.Linq;
@@ -62,7 +63,7 @@ namespace RhinoCircular.Components
                     }
                     string mat_query = words[2];
                     RCMaterial item_mat = materialLibrary.matLib[mat_query];
-                    archetype.Add_1(int.Parse(words[0]), item_mat, double.Parse(words[3])/1000, double.Parse(words[4]), double.Parse(words[5]));
+                    archetype.Add_1(int.Parse(words[0]), item_mat, double.Parse(words[3], CultureInfo.InvariantCulture)/1000, double.Parse(words[4], CultureInfo.InvariantCulture), double.Parse(words[5], CultureInfo.InvariantCulture));
                     i = j;
                 }
                 // Each sub-assembly shares the same full area and Brep, and carries the layer name

@@ -215,11 +215,11 @@ namespace RhinoCircular.Components
                 }
             }
 
-            // After the first solve the component expires its own solution, so the newly wired
-            // value lists take effect. refreshed keeps this from looping.
+            // After the first solve the component schedules a solution that expires it, so the
+            // newly wired value lists take effect. refreshed keeps this from looping.
             if (refreshed == false)
             {
-                this.ExpireSolution(true);
+                GrasshopperDocument.ScheduleSolution(1, document => this.ExpireSolution(false));
                 refreshed = true;
             }
 

@@ -116,7 +116,7 @@ namespace RhinoCircular.Components
                 list.ListItems.Add(listItem_E);
                 list.ListItems.Add(listItem_F);
                 // Adding to the document and connecting inside SolveInstance changes the canvas
-                // while it is being solved; this is why one refresh is forced below.
+                // while it is being solved; this is why one refresh is scheduled below.
                 GrasshopperDocument.AddObject(list, false);
                 Component.Params.Input[2].AddSource(list);
             }
@@ -126,9 +126,10 @@ namespace RhinoCircular.Components
             double area = AreaMassProperties.Compute(Geometry, true, false, false, false).Area;
             if (!refreshed)
             {
-                // A single expire makes the component solve again, now reading the value list that
-                // was just attached; refreshed stops this from looping.
-                ExpireSolution(true);
+                // A single expire, once this solution has ended, makes the component solve again,
+                // now reading the value list that was just attached; refreshed stops this from
+                // looping.
+                GrasshopperDocument.ScheduleSolution(1, document => ExpireSolution(false));
                 refreshed = true;
             }
             // Item quantities come from the dictionary layers, but layer thicknesses come from the

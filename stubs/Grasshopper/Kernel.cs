@@ -33,6 +33,7 @@ namespace Grasshopper.Kernel
     public interface IGH_Param : IGH_DocumentObject
     {
         int SourceCount { get; }
+        bool Optional { get; set; }
         IList<IGH_Param> Sources { get; }
         void AddSource(IGH_Param source);
         GH_Structure VolatileData { get; }
@@ -84,6 +85,7 @@ namespace Grasshopper.Kernel
         internal GH_Component Owner { get; }
         public IGH_Attributes Attributes { get; }
         public int SourceCount => sources.Count;
+        public bool Optional { get; set; }
         public IList<IGH_Param> Sources => sources.AsReadOnly();
         public GH_Structure VolatileData { get; } = new GH_Structure();
 
@@ -186,10 +188,13 @@ namespace Grasshopper.Kernel
             return Document;
         }
 
-        /// <summary>Asks the document for another pass over this component and what it feeds.</summary>
+        /// <summary>
+        /// Marks this component and what it feeds for solving again: in another pass of the
+        /// solution under way, or in the solution that a callback of ScheduleSolution runs before.
+        /// </summary>
         public void ExpireSolution(bool recompute)
         {
-            Expired = recompute;
+            Expired = true;
         }
 
         internal void Solve()
@@ -413,6 +418,18 @@ namespace Grasshopper.Kernel
     {
         const int MaxPasses = 10;
         readonly List<IGH_DocumentObject> objects = new List<IGH_DocumentObject>();
+        readonly List<GH_ScheduleDelegate> scheduled = new List<GH_ScheduleDelegate>();
+
+        public delegate void GH_ScheduleDelegate(GH_Document doc);
+
+        /// <summary>
+        /// Once the solution under way has ended, calls the callback and solves what it expired;
+        /// there is no clock, so the delay is not waited.
+        /// </summary>
+        public void ScheduleSolution(int delay, GH_ScheduleDelegate callback)
+        {
+            scheduled.Add(callback);
+        }
 
         public bool AddObject(IGH_DocumentObject obj, bool update)
         {
@@ -441,14 +458,37 @@ namespace Grasshopper.Kernel
 
         /// <summary>
         /// Solves every component after the owners of its sources; components that expired their
-        /// solution, and all they feed, are solved again in a following pass.
+        /// solution, and all they feed, are solved again in a following pass. Then the scheduled
+        /// callbacks run, each followed by a solution of what is expired.
         /// </summary>
         public void NewSolution(bool expireAllObjects)
         {
-            var pending = new HashSet<GH_Component>(objects.OfType<GH_Component>());
+            Solve(new HashSet<GH_Component>(objects.OfType<GH_Component>()));
+            for (int run = 0; run < MaxPasses && scheduled.Count > 0; run++)
+            {
+                List<GH_ScheduleDelegate> callbacks = scheduled.ToList();
+                scheduled.Clear();
+                foreach (GH_Component component in objects.OfType<GH_Component>())
+                {
+                    component.Expired = false;
+                }
+                callbacks.ForEach(callback => callback(this));
+                Solve(new HashSet<GH_Component>(objects.OfType<GH_Component>().Where(c => c.Expired)));
+            }
+        }
+
+        void Solve(HashSet<GH_Component> pending)
+        {
             for (int pass = 0; pass < MaxPasses && pending.Count > 0; pass++)
             {
                 List<GH_Component> order = Order();
+                foreach (GH_Component component in order)
+                {
+                    if (Upstream(component).Any(pending.Contains))
+                    {
+                        pending.Add(component);
+                    }
+                }
                 foreach (GH_Component component in order)
                 {
                     component.Expired = false;
@@ -458,13 +498,6 @@ namespace Grasshopper.Kernel
                     component.Solve();
                 }
                 pending = new HashSet<GH_Component>(order.Where(c => c.Expired));
-                foreach (GH_Component component in order)
-                {
-                    if (Upstream(component).Any(pending.Contains))
-                    {
-                        pending.Add(component);
-                    }
-                }
             }
         }
 

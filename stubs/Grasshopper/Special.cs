@@ -55,6 +55,7 @@ namespace Grasshopper.Kernel.Special
         }
 
         public int SourceCount => 0;
+        public bool Optional { get; set; }
 
         public IList<IGH_Param> Sources => new List<IGH_Param>().AsReadOnly();
 

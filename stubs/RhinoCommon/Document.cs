@@ -40,5 +40,8 @@ namespace Rhino.DocObjects.Tables
         {
             return styles.Find(style => style.Name == name);
         }
+
+        /// <summary>The style new annotations take, the first in the table.</summary>
+        public DimensionStyle Current => styles[0];
     }
 }

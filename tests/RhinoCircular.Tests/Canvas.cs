@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Grasshopper.Kernel;
@@ -98,6 +99,21 @@ namespace RhinoCircular.Tests
             string folder = Path.Combine(Path.GetTempPath(), "RhinoCircular.Tests", Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
             return folder;
+        }
+
+        /// <summary>Runs the action as on a machine set to that culture, such as de-DE, which writes 0,5.</summary>
+        public static void InCulture(string name, Action action)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(name);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         public static double[] Rounded(params double[] values)

@@ -40,6 +40,13 @@ namespace RhinoCircular.Tests
             Assert.StartsWith("Total:,4.3,35,,Reused:,0,0,,", lines[6]);
             Assert.Equal("Shearing Layers", lines[15]);
             Assert.StartsWith("Total:,3.8,35,,Total:,0.5,35,,", lines[17]);
+
+            // A culture that writes decimal commas still gets decimal points, as commas part the cells.
+            export.Feed(2, false);
+            doc.NewSolution(false);
+            export.Feed(2, true);
+            Canvas.InCulture("de-DE", () => doc.NewSolution(false));
+            Assert.StartsWith("Total:,4.3,35,,Reused:,0,0,,", File.ReadAllLines(Path.Combine(folder, Day + "(3).csv"))[6]);
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Grasshopper.Kernel;
 using RhinoCircular.Classes;
 using RhinoCircular.Components;
@@ -60,6 +62,9 @@ namespace RhinoCircular.Tests
             var item = dfd.First<RCItem>();
             Assert.Equal(0.5, item.Sui);
             Assert.Equal(new[] { 3.0, 3 }, Canvas.Rounded(item.Msui, item.passport.total.everything.Msu));
+            // The balloon gives each layer's everything, then glass, metal, mineral, plastic, timber and organic.
+            string total = Assert.Single(construct.RuntimeMessages(GH_RuntimeMessageLevel.Blank)).Split(';')[0];
+            Assert.Equal(new[] { "6", "0", "6", "0", "0", "0", "0" }, Regex.Matches(total, @"\[\(([^,]*),").Cast<Match>().Select(m => m.Groups[1].Value));
         }
 
         [Fact]

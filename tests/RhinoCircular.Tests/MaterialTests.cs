@@ -76,10 +76,12 @@ namespace RhinoCircular.Tests
         }
 
         [Fact]
-        public void AddToMaterialLibraryStartsFromItsSeededLibraryOrTheOneWired()
+        public void AddToMaterialLibraryStartsFromAnEmptyLibraryOrTheOneWired()
         {
             var doc = new GH_Document();
             var add = doc.Place(new appendLibrary());
+            // Grasshopper clears the data seeded in an unwired input before it collects.
+            add.Params.Input[0].VolatileData.ClearData();
             add.Feed(1, Canvas.Material("Brick", "Mineral", "b-1", 1.9), Canvas.Material("Glass", "Glass", "g-1", 2.5));
             var addMore = doc.Place(new appendLibrary());
             addMore.Wire(0, add);
@@ -106,6 +108,10 @@ namespace RhinoCircular.Tests
             var library = load.First<RCMaterialLibrary>();
             Assert.Equal(new[] { "b-1", "g-1" }, library.matLib.Keys);
             Assert.Equal(brick.ToList(), library.matLib["b-1"].ToList());
+
+            // A culture that writes decimal commas still writes and reads decimal points.
+            Canvas.InCulture("de-DE", () => doc.NewSolution(false));
+            Assert.Equal(1.9, load.First<RCMaterialLibrary>().matLib["b-1"].D);
         }
 
         [Fact]

@@ -145,6 +145,10 @@ namespace RhinoCircular.Tests
             Assert.Equal(new[] { 1.356, 5.424, 1.356 }, Canvas.Rounded(sub.itemList.Select(item => item.volume).ToArray()));
             Assert.Equal(new[] { 2.1696, 0 }, Canvas.Rounded(sub.passport.skin.everything.M, sub.passport.unknown.everything.M));
             Assert.Equal(id.ToString(), sub.guid);
+
+            // A culture that writes decimal commas still reads the file's decimal points.
+            Canvas.InCulture("de-DE", () => doc.NewSolution(false));
+            Assert.Equal(new[] { 1.356, 5.424, 1.356 }, Canvas.Rounded(fromArchetype.First<RCSubAssembly>().itemList.Select(item => item.volume).ToArray()));
         }
 
         [Fact]
@@ -158,7 +162,7 @@ namespace RhinoCircular.Tests
                 "2,Board,b-1,20,1,0,Structure",
                 "1,Pine,p-1,50,1,0,Skin",
                 "2,Wool,w-1,50,1,0,Skin",
-                "3,Board,b-1,10,1,0,Skin"
+                "3,Board,b-1,10,0.5,0,Skin"
             });
             var doc = new GH_Document();
             var load = doc.Place(new loadArchetypeAsAssembly());
@@ -171,8 +175,29 @@ namespace RhinoCircular.Tests
             Assert.Equal(new[] { "FloorLayer_0", "FloorLayer_1" }, subs.Select(sub => sub.name));
             Assert.Equal(new[] { "Structure", "Skin" }, subs.Select(sub => sub.SL));
             Assert.Equal(new[] { 2, 3 }, subs.Select(sub => sub.itemList.Count));
-            // Area 6: 0.1 x 6 x 0.5 + 0.02 x 6 x 0.7 and 0.05 x 6 x 0.5 + 0.05 x 6 x 0.1 + 0.01 x 6 x 0.7.
-            Assert.Equal(new[] { 0.384, 0.222 }, Canvas.Rounded(subs[0].passport.structure.everything.M, subs[1].passport.skin.everything.M));
+            // Area 6: 0.1 x 6 x 0.5 + 0.02 x 6 x 0.7 and 0.05 x 6 x 0.5 + 0.05 x 6 x 0.1 + 0.01 x 6 x 0.5 x 0.7.
+            Assert.Equal(new[] { 0.384, 0.201 }, Canvas.Rounded(subs[0].passport.structure.everything.M, subs[1].passport.skin.everything.M));
+
+            // A culture that writes decimal commas still reads the file's decimal points.
+            Canvas.InCulture("de-DE", () => doc.NewSolution(false));
+            Assert.Equal(0.201, load.Out().Cast<RCSubAssembly>().Last().passport.skin.everything.M, 9);
+        }
+
+        [Fact]
+        public void ArchetypeThicknessSumsTheLayersOfEitherFormAndTheirListsReadBack()
+        {
+            RCMaterial pine = Library.matLib["p-1"];
+            var listed = new RCArchetype("Listed");
+            listed.Add(1, pine, 0.2, 1, 0);
+            listed.Add(3, pine, 0.05, 1, 0);
+            var layer = new RCArchetypeLayer_1(1, pine, 0.2, 0.5, 0.1);
+            layer.AddMaterial(1, Library.matLib["w-1"], 0.2, 0.5, 0);
+            var layered = new RCArchetype("Layered");
+            layered.Add(layer);
+            layered.Add(new RCArchetypeLayer_1(2, pine, 0.05, 1, 0));
+
+            Assert.Equal(new[] { 0.25, 0.25 }, Canvas.Rounded(listed.thickness, layered.thickness));
+            Assert.Equal(new[] { "1,1", "0.2,0.2", "0.5,0.5", "0.1,0" }, layer.ToList());
         }
 
         [Fact]

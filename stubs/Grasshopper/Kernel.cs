@@ -463,31 +463,36 @@ namespace Grasshopper.Kernel
         /// </summary>
         public void NewSolution(bool expireAllObjects)
         {
-            Solve(new HashSet<GH_Component>(objects.OfType<GH_Component>()));
+            foreach (GH_Component component in objects.OfType<GH_Component>())
+            {
+                component.Expired = true;
+            }
+            Solve();
             for (int run = 0; run < MaxPasses && scheduled.Count > 0; run++)
             {
                 List<GH_ScheduleDelegate> callbacks = scheduled.ToList();
                 scheduled.Clear();
-                foreach (GH_Component component in objects.OfType<GH_Component>())
-                {
-                    component.Expired = false;
-                }
                 callbacks.ForEach(callback => callback(this));
-                Solve(new HashSet<GH_Component>(objects.OfType<GH_Component>().Where(c => c.Expired)));
+                Solve();
             }
         }
 
-        void Solve(HashSet<GH_Component> pending)
+        void Solve()
         {
-            for (int pass = 0; pass < MaxPasses && pending.Count > 0; pass++)
+            for (int pass = 0; pass < MaxPasses; pass++)
             {
                 List<GH_Component> order = Order();
+                var pending = new HashSet<GH_Component>(order.Where(c => c.Expired));
                 foreach (GH_Component component in order)
                 {
                     if (Upstream(component).Any(pending.Contains))
                     {
                         pending.Add(component);
                     }
+                }
+                if (pending.Count == 0)
+                {
+                    return;
                 }
                 foreach (GH_Component component in order)
                 {
@@ -497,7 +502,6 @@ namespace Grasshopper.Kernel
                 {
                     component.Solve();
                 }
-                pending = new HashSet<GH_Component>(order.Where(c => c.Expired));
             }
         }
 
